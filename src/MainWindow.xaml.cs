@@ -161,6 +161,7 @@ namespace KosherPhoneBurner
 
         public void ShowSuccessView()
         {
+            ShowView(new BurningSuccessView(this));
         }
 
         private void SetActiveButton(Button activeButton)

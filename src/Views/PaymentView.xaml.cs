@@ -1,5 +1,7 @@
+using KosherPhoneBurner.Services;
 using KosherPhoneBurner.Utilities;
 using KosherPhoneBurner.ViewModels;
+using System;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -16,8 +18,25 @@ namespace KosherPhoneBurner.Views
             _mainWindow = mainWindow;
         }
 
+        /// <summary>
+        /// Only a payment page that loads successfully enables the way on to burning; an unpaid
+        /// answer (402) leaves it disabled.
+        /// </summary>
         private async void LoadPaymentPage()
         {
+            try
+            {
+                await PaymentWebView.EnsureCoreWebView2Async();
+                PaymentWebView.NavigationCompleted += (sender, e) =>
+                {
+                    if (e.IsSuccess) PaymentWebView_NavigationCompleted(sender);
+                };
+                PaymentWebView.Source = new Uri(SiteSettings.BaseUrl + "/payment");
+            }
+            catch (Exception ex)
+            {
+                Logger.error("Loading the payment page failed: " + ex.Message);
+            }
         }
 
         private void PaymentWebView_NavigationCompleted(object sender)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using KosherPhoneBurner.Utilities;
 
 namespace YourWPFProject.Utilities
 {

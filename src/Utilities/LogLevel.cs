@@ -1,0 +1,9 @@
+namespace KosherPhoneBurner.Utilities
+{
+    public enum LogLevel
+    {
+        Info,
+        Warning,
+        Error
+    }
+}
