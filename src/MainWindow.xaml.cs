@@ -6,7 +6,6 @@ using MahApps.Metro.Controls;
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -115,7 +114,6 @@ namespace KosherPhoneBurner
             // radius 10 and the blue border.
             if (WindowState == WindowState.Normal)
             {
-                var workArea = SystemParameters.WorkArea;
                 WindowState = WindowState.Maximized;
                 BtnMaxRestore.Content = "❐";
                 MainBorder.CornerRadius = new CornerRadius(0);
@@ -145,7 +143,7 @@ namespace KosherPhoneBurner
             ShowView(new PaymentView(this));
         }
 
-        public async void ShowBurningView()
+        public void ShowBurningView()
         {
             ShowView(new BurningView(this));
         }
@@ -261,7 +259,7 @@ namespace KosherPhoneBurner
         {
             // Each view slides in from 300 units to the right to 0 over 300 ms, and the content is
             // swapped as the slide starts.
-            var storyboard = new DoubleAnimation
+            var slideIn = new DoubleAnimation
             {
                 From = 300,
                 To = 0,
@@ -269,7 +267,7 @@ namespace KosherPhoneBurner
                 EasingFunction = new QuadraticEase()
             };
 
-            ContentTransition.BeginAnimation(TranslateTransform.XProperty, storyboard);
+            ContentTransition.BeginAnimation(TranslateTransform.XProperty, slideIn);
             MainContent.Content = newView;
         }
 
@@ -313,7 +311,7 @@ namespace KosherPhoneBurner
             bool res = false;
             string fileSuffix = ".exe";
             string fileUrl = await FileFetchService.FetchFileFromWordPressSite(fileSuffix);
-            string? fileName = Path.GetFileName(fileUrl);
+            string fileName = Path.GetFileName(fileUrl);
             if (fileName != null)
             {
                 // Only the first major.minor pair in the file name is used. Versions compare
@@ -322,17 +320,14 @@ namespace KosherPhoneBurner
                 if (match.Success)
                 {
                     string latestVersion = match.Value;
-                    using (HttpClient client = new HttpClient())
+                    try
                     {
-                        try
-                        {
-                            // If either side fails to parse, the result stays false.
-                            res = (new Version(latestVersion).CompareTo(new Version(currentVersion)) > 0);
-                        }
-                        catch
-                        {
-                            Logger.warn("Network error while comparing versions.");
-                        }
+                        // If either side fails to parse, the result stays false.
+                        res = new Version(latestVersion).CompareTo(new Version(currentVersion)) > 0;
+                    }
+                    catch
+                    {
+                        Logger.warn("Network error while comparing versions.");
                     }
                 }
                 else
