@@ -41,7 +41,7 @@ namespace KosherPhoneBurner.Views
 
         private void PaymentWebView_NavigationCompleted(object sender)
         {
-            KosherPhoneBurner.ViewModels.MainViewModel vm = this.DataContext as KosherPhoneBurner.ViewModels.MainViewModel;
+            MainViewModel vm = DataContext as MainViewModel;
             if (vm != null)
             {
                 vm.PaymentSuccessful = true;
