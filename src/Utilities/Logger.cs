@@ -51,8 +51,7 @@ namespace KosherPhoneBurner.Utilities {
             string pattern = @"(\[)?C:\\.*\.pac(\])?";
             string replacement = "[PAC_File]";
 
-            string result = Regex.Replace(output, pattern, replacement, RegexOptions.IgnoreCase);
-            return result;
+            return Regex.Replace(output, pattern, replacement, RegexOptions.IgnoreCase);
         }
     }
 }

@@ -88,8 +88,7 @@ namespace YourWPFProject.Utilities
             // Matches from "C:\" through ".pac", with optional surrounding brackets, ignoring
             // case; ".*" is greedy, so the span runs to the last ".pac" on the line.
             string pattern = @"(\[)?C:\\.*\.pac(\])?";
-            string result = Regex.Replace(output, pattern, "[PAC_File]", RegexOptions.IgnoreCase);
-            return result;
+            return Regex.Replace(output, pattern, "[PAC_File]", RegexOptions.IgnoreCase);
         }
     }
 }
